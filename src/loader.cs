@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class loader : MonoBehaviour
+{
+    FivePanelScroll mainPanel;
+    TestAfterLoading LoaderClass = new TestAfterLoading();
+    void Start()
+    {
+    }
+ }
