@@ -26,7 +26,7 @@ public class EnterAccount : MonoBehaviour
         list[0] = new List<string>();
         list[1] = new List<string>();
         
-        server = "db.example";
+        server = Environment.GetEnvironmentVariable("DB_SERVER") ?? "db.example";
         database = "<database>";
         uid = "<user>";
         password = "<password>";

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+//Сцена веб-страницы: открывает Url
+public class SampleWebView : MonoBehaviour
+{
+    public static string Url;
+
+    void Start()
+    {
+        Application.OpenURL(Url);
+    }
+}
