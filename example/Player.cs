@@ -10,7 +10,7 @@ using UnityEngine.UI;
 
 public class Player
 {
-    public const string Commands = "tap NAME [N] | type NAME TEXT | choose NAME N | key escape | pinch in|out | found NAME | lost NAME | screen | quit";
+    public const string Commands = "tap NAME|PATH [N] | type NAME TEXT | choose NAME N | key escape | pinch in|out | found NAME | lost NAME | screen | quit";
 
     public string Start()
     {
@@ -33,6 +33,7 @@ public class Player
         switch (command)
         {
             case "quit":
+                PlayerPrefs.Save();
                 return null;
             case "screen":
                 return Screen();
@@ -87,8 +88,18 @@ public class Player
         }
     }
 
-    static IEnumerable<T> Active<T>(string name) where T : Component =>
-        All(Engine.Roots).Where(g => g.name == name && g.activeInHierarchy).Select(g => g.GetComponent<T>()).Where(c => c != null);
+    // NAME or a path of names ending in it (WishList/WishContent/DeleteWishList).
+    static IEnumerable<T> Active<T>(string path) where T : Component =>
+        All(Engine.Roots).Where(g => g.activeInHierarchy && Named(g.transform, path.Split('/'))).Select(g => g.GetComponent<T>()).Where(c => c != null);
+
+    static bool Named(Transform t, string[] names)
+    {
+        for (int i = names.Length - 1; i >= 0; i--, t = t.parent)
+        {
+            if (t == null || t.name != names[i]) return false;
+        }
+        return true;
+    }
 
     public static string Screen()
     {

@@ -5,10 +5,8 @@ using System.Globalization;
 CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = new CultureInfo("ru-RU");
 var player = new Player();
 Console.Write(player.Start());
-string line;
-while ((line = Console.ReadLine()) != null)
+string screen;
+while ((screen = player.Execute(Console.ReadLine() ?? "quit")) != null)
 {
-    string screen = player.Execute(line);
-    if (screen == null) break;
     Console.Write(screen);
 }

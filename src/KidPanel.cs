@@ -594,7 +594,7 @@ public class KidPanel : MonoBehaviour
         cpBuyTikket.onClick.RemoveAllListeners();
         btn.onClick.RemoveAllListeners();
         cpBuyTikket.onClick.AddListener(delegate { SampleWebView.Url = "https://concerthall.example/component/rseventspro/event/" + id + ".html"; SceneManager.LoadScene(6); });
-        btn.onClick.AddListener(delegate { AddWishList(id, ConcName, list[3][Number]); });
+        btn.onClick.AddListener(delegate { AddWishList(Number, ConcName, list[3][Number]); });
 
 
 

@@ -42,9 +42,13 @@ namespace UnityEngine
             Input.Clear();
         }
 
-        internal static int IndexOf(string name) => scenes.First(s => s.Value.name == name).Key;
+        internal static int IndexOf(string name) => scenes.Where(s => s.Value.name == name).Select(s => s.Key).DefaultIfEmpty(-1).First();
 
-        internal static void RequestLoad(int index) => pendingLoad = index;
+        internal static void RequestLoad(int index)
+        {
+            if (scenes.ContainsKey(index)) pendingLoad = index;
+            else Debug.Log("Scene '" + index + "' couldn't be loaded because it has not been added to the build settings");
+        }
 
         internal static AsyncOperation RequestLoadAsync(int index)
         {
