@@ -20,6 +20,9 @@ public static class Scenes
     {
         Engine.AddScene(0, "Load", LoadingScene);
         Engine.AddScene(1, "MainScene", MainScene);
+        Engine.AddScene(2, "LoadBase", ArLoaderScene);
+        Engine.AddScene(3, "main", ArCameraScene);
+        Engine.AddScene(4, "MainMenu", ArMenuScene);
         Engine.AddScene(6, "WebView", WebViewScene);
     }
 
@@ -68,6 +71,49 @@ public static class Scenes
         back.sceneName = "MainScene";
         back.loadScreen = Label("LoadScreen", canvas, "Загрузка...", false).gameObject;
         Btn("Back", page.transform, back.Load);
+    }
+
+    // AR: the datasets are unpacked from the OBB on Android; elsewhere the loaders go on at once.
+    static void ArLoaderScene()
+    {
+        Transform canvas = Rect("Canvas", null);
+        GameObject first = Go("LoadFirstBase", canvas);
+        first.AddComponent<LoadFirstBase>().sl = Bar("Slider1", first.transform, false);
+        GameObject two = Go("LoadTwoBase", canvas);
+        two.AddComponent<LoadTwoBase>().sl = Bar("Slider2", two.transform, false);
+    }
+
+    // The AR camera: an image target, not seen yet, with its model; seeing it loads the menu.
+    static void ArCameraScene()
+    {
+        GameObject target = Go("ImageTarget", null);
+        BoxCollider collider = target.AddComponent<BoxCollider>();
+        collider.enabled = false;
+        Go("Model", target.transform, false).AddComponent<IsVisible>();
+        VideoController video = Go("ARCamera", null).AddComponent<VideoController>();
+        video.sceneToLoad = "MainMenu";
+        video.detectionCollider = collider;
+        video.loadScreen = Label("LoadScreen", Rect("Canvas", null), "Загрузка...", false).gameObject;
+    }
+
+    static void ArMenuScene()
+    {
+        Transform canvas = Rect("Canvas", null);
+        GameObject menu = Go("Menu", canvas);
+        Buttons buttons = menu.AddComponent<Buttons>();
+        GameObject Panel(string name, string text, UnityAction show, UnityAction hide)
+        {
+            Btn("Show" + name, menu.transform, show);
+            GameObject panel = Go(name, canvas, false);
+            Label("Text", panel.transform, text);
+            Btn("Hide" + name, panel.transform, hide);
+            return panel;
+        }
+        buttons.Photos = Panel("Photos", "Фотографии", buttons.ShowPhotos, buttons.HidePhotos);
+        buttons.Contacts = Panel("Contacts", "Контакты", buttons.ShowContacts, buttons.HideContacts);
+        buttons.Info = Panel("Info", "Информация", buttons.ShowInfo, buttons.HideInfo);
+        buttons.solist = Panel("Solist", "Солисты", buttons.ShowSolist, buttons.Hidesolist);
+        Btn("ShowAr", menu.transform, buttons.ShowAr);
     }
 
     // The concert page of the playbill, a genre or the kids' list.
