@@ -1,16 +1,8 @@
 using System.Collections.Generic;
 
 //Концерт жанра из сохраненного списка (GenrePanel: поля через '@', концерты через '#')
-public class ListGenre
+class ListGenre : InfoGenre
 {
-    public string icon;
-    public string location;
-    public string name;
-    public string start1;
-    public string description;
-    public string id;
-    public string Shortdesc = "";
-
     public ListGenre(List<string> concerts, int number)
     {
         string[] fields = concerts[number].Split('@');
@@ -20,5 +12,6 @@ public class ListGenre
         start1 = fields[3];
         description = fields[4];
         id = fields[5];
+        Shortdesc = "";
     }
 }

@@ -133,7 +133,6 @@ namespace UnityEngine
         internal Transform _parent;
         internal readonly List<Transform> children = new List<Transform>();
         public Transform parent => _parent;
-        public int childCount => children.Count;
 
         public void SetParent(Transform parent, bool worldPositionStays)
         {

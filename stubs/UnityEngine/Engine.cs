@@ -173,8 +173,7 @@ namespace UnityEngine
             if (m == null) return;
             try
             {
-                object r = m.Invoke(b, null);
-                if (r is IEnumerator e && b.isActiveAndEnabled) StartCoroutine(b, e);
+                m.Invoke(b, null);
             }
             catch (TargetInvocationException e)
             {

@@ -87,14 +87,13 @@ namespace UnityEngine.Networking
         readonly HttpContent content;
         Task<Response> task;
 
-        public string url { get; set; }
+        readonly string url;
         public CertificateHandler certificateHandler { get; set; }
         public DownloadHandler downloadHandler { get; set; }
         public bool isDone => task != null && task.IsCompleted && Finish();
         public bool isNetworkError => isDone && task.Result.networkError;
         public bool isHttpError => isDone && !task.Result.networkError && task.Result.code >= 400;
         public string error => isDone ? task.Result.error : null;
-        public long responseCode => isDone ? task.Result.code : 0;
 
         internal UnityWebRequest(string url, HttpMethod method, HttpContent content, DownloadHandler handler)
         {

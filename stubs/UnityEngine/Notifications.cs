@@ -5,9 +5,9 @@ using System.Collections.Generic;
 
 namespace Unity.Notifications.Android
 {
-    public enum Importance { None, Low, Default, High }
+    public enum Importance { High }
 
-    public enum NotificationStyle { None, BigTextStyle }
+    public enum NotificationStyle { BigTextStyle }
 
     public class AndroidNotificationChannel
     {

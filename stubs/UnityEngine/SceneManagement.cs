@@ -2,7 +2,7 @@
 // at the end of the frame; the async load reports 0.9 until allowSceneActivation.
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public static class SceneManager
     {
