@@ -96,7 +96,7 @@ public class Player
     {
         for (int i = names.Length - 1; i >= 0; i--, t = t.parent)
         {
-            if (t == null || t.name != names[i]) return false;
+            if (t == null || t.gameObject.name != names[i]) return false;
         }
         return true;
     }

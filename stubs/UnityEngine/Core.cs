@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        public virtual string name { get; set; }
+        public string name { get; set; }
 
         public static T Instantiate<T>(T original) where T : Object
         {
@@ -20,8 +20,6 @@ namespace UnityEngine
         {
             Engine.destroyQueue.Add(obj);
         }
-
-        public override string ToString() => name;
     }
 
     public class GameObject : Object
@@ -35,10 +33,6 @@ namespace UnityEngine
         public GameObject(string name, params Type[] components) : this(name, components.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform())
         {
             Engine.roots.Add(this);
-            foreach (Type t in components.Where(t => t != typeof(RectTransform)))
-            {
-                AddComponent(t);
-            }
         }
 
         internal GameObject(string name, Transform transform)
@@ -54,11 +48,9 @@ namespace UnityEngine
             components.Add(c);
         }
 
-        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-
-        public Component AddComponent(Type type)
+        public T AddComponent<T>() where T : Component, new()
         {
-            var c = (Component)Activator.CreateInstance(type, true);
+            var c = new T();
             Attach(c);
             if (!Engine.building && activeInHierarchy && c is MonoBehaviour b)
             {
@@ -89,27 +81,13 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public override string name { get => gameObject.name; set => gameObject.name = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         internal Component CloneShallow() => (Component)MemberwiseClone();
     }
 
     public class Behaviour : Component
     {
-        bool _enabled = true;
-        public bool enabled
-        {
-            get => _enabled;
-            set
-            {
-                if (_enabled == value) return;
-                _enabled = value;
-                if (this is MonoBehaviour b && b.awoken && gameObject.activeInHierarchy)
-                {
-                    Engine.Send(b, value ? "OnEnable" : "OnDisable");
-                }
-            }
-        }
+        public bool enabled { get; set; } = true;
         public bool isActiveAndEnabled => enabled && gameObject != null && !gameObject.destroyed && gameObject.activeInHierarchy;
     }
 
@@ -121,7 +99,7 @@ namespace UnityEngine
         {
             if (!gameObject.activeInHierarchy)
             {
-                Debug.Log("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                Debug.Log("Coroutine couldn't be started because the the game object '" + gameObject.name + "' is inactive!");
                 return null;
             }
             return Engine.StartCoroutine(this, routine);
@@ -145,15 +123,7 @@ namespace UnityEngine
             Engine.ActivationChanged(gameObject, was);
         }
 
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-            {
-                t = t?.children.FirstOrDefault(c => c.name == part);
-            }
-            return t;
-        }
+        public Transform Find(string n) => children.FirstOrDefault(c => c.gameObject.name == n);
 
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
     }
@@ -161,7 +131,7 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta;
-        public Rect rect => new Rect(0, 0, sizeDelta.x, sizeDelta.y);
+        public Rect rect => new Rect(sizeDelta.x, sizeDelta.y);
     }
 
     public class Collider : Component
@@ -173,11 +143,7 @@ namespace UnityEngine
     {
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
@@ -187,13 +153,13 @@ namespace UnityEngine
         internal bool done;
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         bool _isDone;
         public virtual bool isDone { get => _isDone; internal set => _isDone = value; }

@@ -22,8 +22,8 @@ namespace UnityEngine
         internal static bool building;
 
         public static IReadOnlyList<GameObject> Roots => roots;
-        public static int SceneIndex { get; private set; } = -1;
-        public static string SceneName => scenes.TryGetValue(SceneIndex, out var s) ? s.name : "";
+        static int sceneIndex = -1;
+        public static string SceneName => scenes.TryGetValue(sceneIndex, out var s) ? s.name : "";
 
         // Something still waits: a scene to load, a coroutine, an object to destroy, a behaviour to start.
         public static bool Busy => pendingLoad != null || asyncLoad != null || destroyQueue.Count > 0 || coroutines.Any(c => !c.done)
@@ -38,8 +38,8 @@ namespace UnityEngine
             destroyQueue.Clear();
             pendingLoad = null;
             asyncLoad = null;
-            SceneIndex = -1;
-            Input.Clear();
+            sceneIndex = -1;
+            Input.EndFrame();
         }
 
         internal static int IndexOf(string name) => scenes.Where(s => s.Value.name == name).Select(s => s.Key).DefaultIfEmpty(-1).First();
@@ -61,7 +61,7 @@ namespace UnityEngine
         public static void LoadScene(int index)
         {
             Unload();
-            SceneIndex = index;
+            sceneIndex = index;
             building = true;
             try { scenes[index].build(); }
             finally { building = false; }
@@ -164,11 +164,7 @@ namespace UnityEngine
         {
             if (!methods.TryGetValue((b.GetType(), message), out MethodInfo m))
             {
-                for (Type t = b.GetType(); m == null && t != typeof(MonoBehaviour); t = t.BaseType)
-                {
-                    m = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-                }
-                methods[(b.GetType(), message)] = m;
+                m = methods[(b.GetType(), message)] = b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
             }
             if (m == null) return;
             try
@@ -208,7 +204,6 @@ namespace UnityEngine
             foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList())
             {
                 StopCoroutines(b);
-                if (b.awoken && b.enabled) Send(b, "OnDisable");
             }
             foreach (Transform t in go.transform.children.ToList())
             {

@@ -65,7 +65,7 @@ namespace UnityEngine.Networking
     {
         internal Response response;
         public bool isDone => response != null;
-        public byte[] data => response?.data;
+        internal byte[] data => response?.data;
         public string text => response == null ? null : Encoding.UTF8.GetString(response.data);
     }
 

@@ -19,8 +19,8 @@ namespace UnityEngine
 
     public struct Rect
     {
-        public float x, y, width, height;
-        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+        public float width, height;
+        public Rect(float width, float height) { this.width = width; this.height = height; }
     }
 
     public struct LocationInfo
@@ -73,8 +73,6 @@ namespace UnityEngine
             keys.Clear();
             touches = new Touch[0];
         }
-
-        internal static void Clear() => EndFrame();
     }
 
     // Platform and paths come from settings (UNITY_PLATFORM, UNITY_DATA_PATH, UNITY_STREAMING_ASSETS_PATH,
