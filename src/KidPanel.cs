@@ -49,6 +49,8 @@ public class KidPanel : MonoBehaviour
     public Button cpBuyTikket;
 
     DataKid Date;
+    //ключ сохраненного списка детских концертов (как у жанров), в списке желаний "номер:ключ"
+    const string KidsKey = "Detyam";
     DataKidM Date2;
 
     void OnEnable()
@@ -217,6 +219,7 @@ public class KidPanel : MonoBehaviour
 
             }
         }
+        string LoadedKids = "";
         try
         {
             foreach (var sad in Date.infos)
@@ -227,7 +230,9 @@ public class KidPanel : MonoBehaviour
                 list[3].Add(sad.start1 ?? "");
                 list[4].Add(sad.description ?? "");
                 list[5].Add(sad.id ?? "");
+                LoadedKids += sad.icon + "@" + sad.location + "@" + sad.name + "@" + sad.start1 + "@" + sad.description + "@" + sad.id + "@#";
             }
+            PlayerPrefs.SetString(KidsKey, LoadedKids);
             for (int i = 0; i<list[3].Count; i++)
             {
                 Debug.Log(list[3][i]);
@@ -472,15 +477,15 @@ public class KidPanel : MonoBehaviour
         for (int i = 0; i < WishList.Count; i++)
         {
             
-            if (!WishList[i].Contains(":"))
+            if (WishList[i].Contains(":"))
             {
                 Debug.Log(WishList[i]);
                 for (int j = 0; j < WishList.Count; j++)
                 {
-                    if (!WishList[i].Contains(":"))
+                    if (WishList[i].Contains(":"))
                     {
 
-                        if (WishList[i] == Number.ToString())
+                        if (WishList[i] == Number + ":" + KidsKey)
                         {
 
                             Debug.Log("уже такой есть" + WishList[i]);
@@ -491,7 +496,7 @@ public class KidPanel : MonoBehaviour
             }
         }
 
-        str += Number.ToString() + ",";
+        str += Number + ":" + KidsKey + ",";
         
         Debug.Log("сохранили");
         PlayerPrefs.SetString("IDS", str);

@@ -161,8 +161,8 @@ public class AppTests
         Assert.Equal(new[] { "Сказка о царе Салтане", "Щелкунчик для детей" }, Names(s.Block("KidPanel/Content")));
         s.Do("tap OpenConcerte 2");
         Assert.Contains("Name: Щелкунчик для детей", s.Block("KidPanel/ConcerteWindow"));
-        s.Do("tap KidPanel/ConcerteWindow/AddWishList");
-        Assert.Equal("1,", PlayerPrefs.GetString("IDS"));
+        s.Do("tap KidPanel/ConcerteWindow/AddWishList", "tap AddWishList 2", "key escape", "key escape", "tap WishList");
+        Assert.Equal(new[] { "Щелкунчик для детей" }, Names(s.Block("WishList")));
         Assert.Contains("состоится концерт Щелкунчик для детей", s.Printed);
     }
 
