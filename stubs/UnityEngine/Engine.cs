@@ -26,7 +26,7 @@ namespace UnityEngine
         public static string SceneName => scenes.TryGetValue(sceneIndex, out var s) ? s.name : "";
 
         // Something still waits: a scene to load, a coroutine, an object to destroy, a behaviour to start.
-        public static bool Busy => pendingLoad != null || asyncLoad != null || destroyQueue.Count > 0 || coroutines.Any(c => !c.done)
+        static bool Busy => pendingLoad != null || asyncLoad != null || destroyQueue.Count > 0 || coroutines.Any(c => !c.done)
             || Live().Any(b => !b.started);
 
         public static void AddScene(int index, string name, Action build) => scenes[index] = (name, build);
@@ -52,7 +52,7 @@ namespace UnityEngine
 
         internal static AsyncOperation RequestLoadAsync(int index)
         {
-            var op = new AsyncOperation { allowSceneActivation = true };
+            var op = new AsyncOperation();
             asyncLoad = (op, index);
             return op;
         }
@@ -127,16 +127,16 @@ namespace UnityEngine
         }
 
         // Runs frames until nothing waits (a frame at least), giving the network time to answer.
-        public static void RunUntilIdle(int maxFrames = 3000, int timeoutMs = 30000)
+        public static void RunUntilIdle()
         {
-            DateTime end = DateTime.Now.AddMilliseconds(timeoutMs);
+            DateTime end = DateTime.Now.AddSeconds(30);
             int n = 0;
             do
             {
                 Frame();
                 n++;
                 if (Busy) Thread.Sleep(1);
-            } while (Busy && n < maxFrames && DateTime.Now < end);
+            } while (Busy && n < 3000 && DateTime.Now < end);
         }
 
         // The host sends a message (OnBecameVisible, OnBecameInvisible) to the scripts of an object.

@@ -30,15 +30,13 @@ namespace Unity.Notifications.Android
     public static class AndroidNotificationCenter
     {
         static readonly Dictionary<string, AndroidNotificationChannel> channels = new Dictionary<string, AndroidNotificationChannel>();
-        static int lastId;
 
         public static void RegisterNotificationChannel(AndroidNotificationChannel channel) => channels[channel.Id] = channel;
 
-        public static int SendNotification(AndroidNotification notification, string channelId)
+        public static void SendNotification(AndroidNotification notification, string channelId)
         {
             Console.WriteLine("Notification [" + channels[channelId].Name + "] " + notification.FireTime.ToString("g") + ": "
                 + notification.Title + ". " + notification.Text.Replace("\n", " "));
-            return ++lastId;
         }
     }
 }
