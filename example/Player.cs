@@ -69,7 +69,8 @@ public class Player
                 {
                     Collider collider = g.GetComponent<Collider>();
                     if (collider != null) collider.enabled = command == "found";
-                    Engine.SendMessage(g, command == "found" ? "OnBecameVisible" : "OnBecameInvisible");
+                    // as Unity: only an active object is rendered and told it became visible or invisible
+                    if (g.activeInHierarchy) Engine.SendMessage(g, command == "found" ? "OnBecameVisible" : "OnBecameInvisible");
                 }
                 break;
             default:

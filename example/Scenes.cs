@@ -89,7 +89,9 @@ public static class Scenes
         GameObject target = Go("ImageTarget", null);
         BoxCollider collider = target.AddComponent<BoxCollider>();
         collider.enabled = false;
-        Go("Model", target.transform, false).AddComponent<IsVisible>();
+        GameObject model = Go("Model", target.transform);
+        model.AddComponent<IsVisible>();
+        Go("Mesh", model.transform, false);
         VideoController video = Go("ARCamera", null).AddComponent<VideoController>();
         video.sceneToLoad = "MainMenu";
         video.detectionCollider = collider;
@@ -326,7 +328,7 @@ public static class Scenes
         Btn("Enter", scene6.transform, account.GetLogin);
         Btn("Forgot", scene6.transform, account.ForgotPswrd);
         Btn("Registration", scene6.transform, account.Registration);
-        account.errorLogin = Label("ErrorLogin", scene6.transform, "Неверный e-mail", false).gameObject;
+        account.errorLogin = Label("ErrorLogin", scene6.transform, "Неверный e-mail или пароль", false).gameObject;
         account.AccountPage = Go("AccountPage", scene6.transform, false);
         account.AccountPage.AddComponent<EscapeBtn>();
         account.TextName = Label("Greeting", account.AccountPage.transform);

@@ -142,6 +142,7 @@ public class AbonementPanel : MonoBehaviour
         {
             image.texture = ((DownloadHandlerTexture)request.downloadHandler).texture;
         }
+        request.Dispose();
     }
     public void UpdateItems()
     {

@@ -74,6 +74,11 @@ public class EnterAccount : MonoBehaviour
                     AccountPage.SetActive(true);
                     TextName.text = "Салам, " + list[1][0];
                 }
+                else
+                {
+                    //пароль не подходит
+                    errorLogin.SetActive(true);
+                }
                 
                 
             }
@@ -81,6 +86,11 @@ public class EnterAccount : MonoBehaviour
         catch (Exception e )
         {
             Debug.Log(e.ToString());
+            errorLogin.SetActive(true);
+        }
+        finally
+        {
+            connection.Close();
         }
     }
 

@@ -1,4 +1,4 @@
-using System.Threading;
+using System.Collections;
 using UnityEngine;
 
 public class EscapeGenreConcert : MonoBehaviour
@@ -16,9 +16,9 @@ public class EscapeGenreConcert : MonoBehaviour
             if (Input.GetKey(KeyCode.Escape))
             {
                 gameObject.SetActive(false);
-                //Скрипт не успевает выключиться, тайминг для того, чтобы продуман.
-                Thread.Sleep(110);
-                GenrePanel.GetComponent<GenreEscapeBtn>().enabled = true;
+                //Скрипт жанров включается в следующих кадрах, когда кнопку отпустили, чтобы то же нажатие не закрыло и жанр
+                GenreEscapeBtn genreEscape = GenrePanel.GetComponent<GenreEscapeBtn>();
+                genreEscape.StartCoroutine(EnableWhenReleased(genreEscape));
             }
         }
         else
@@ -28,5 +28,12 @@ public class EscapeGenreConcert : MonoBehaviour
                 gameObject.SetActive(false);
             }
         }
+    }
+
+    static IEnumerator EnableWhenReleased(GenreEscapeBtn genreEscape)
+    {
+        do yield return null;
+        while (Input.GetKey(KeyCode.Escape));
+        genreEscape.enabled = true;
     }
 }

@@ -141,7 +141,7 @@ public class FivePanelScroll : MonoBehaviour
         {
             url = "https://concerts.example/components/com_rseventspro/assets/images/events/" + list[0][i];
             StartCoroutine(Icon(url, images[i]));
-            PlaceCurrentlist[i].text = DecriptLocation(Int32.Parse(list[1][i]));
+            PlaceCurrentlist[i].text = DecriptLocation(Int32.TryParse(list[1][i], out int locationID) ? locationID : 0);
         }
 
         currentlist = list[0];
@@ -192,5 +192,6 @@ public class FivePanelScroll : MonoBehaviour
                 load1.SetActive(false);
             }
         }
+        request.Dispose();
     }
 }

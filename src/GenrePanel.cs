@@ -158,6 +158,7 @@ public class GenrePanel : MonoBehaviour
             if (www.isNetworkError || www.isHttpError)
             {
                 Debug.Log(www.error);
+                Date = new DateGenre { infos = new InfoGenre[0] };
             }
             else
             {
@@ -188,6 +189,7 @@ public class GenrePanel : MonoBehaviour
             if (www.isNetworkError || www.isHttpError)
             {
                 Debug.Log(www.error);
+                Date2 = new DateGenre { infos = new InfoGenre[0] };
             }
             else
             {
@@ -259,7 +261,7 @@ public class GenrePanel : MonoBehaviour
 
                     string str = "";
                     int temp = ill.IndexOf(headstring);
-                    str = ill.Remove(0, temp + headstring.Length).Trim();
+                    str = ill.Remove(0, temp == -1 ? 0 : temp + headstring.Length).Trim();
                     int temp1 = str.IndexOf(spstring);
                     if (temp1 != -1)
                     {
@@ -311,6 +313,7 @@ public class GenrePanel : MonoBehaviour
         catch (Exception es)
         {
             Debug.Log(es.ToString());
+            concerteNotFoundPanel.SetActive(true);
 
         }
     }
@@ -337,7 +340,7 @@ public class GenrePanel : MonoBehaviour
 
     public string DecriptLocation(string stlocationID)
     {
-        int locationID = int.Parse(stlocationID);
+        int.TryParse(stlocationID, out int locationID);
         string locationText = "";
         switch (locationID)
         {
@@ -368,6 +371,7 @@ public class GenrePanel : MonoBehaviour
             image.texture = ((DownloadHandlerTexture)request.downloadHandler).texture;
 
         }
+        request.Dispose();
     }
 
     IEnumerator DescImg(string MediaUrl, RawImage image)
@@ -387,6 +391,7 @@ public class GenrePanel : MonoBehaviour
             float otn = height / width;
             image.rectTransform.GetComponent<LayoutElement>().preferredHeight = MainWidth * otn;
         }
+        request.Dispose();
     }
 
     public string ConvertDateShow(string stDate)

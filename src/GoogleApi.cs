@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
+using System.Globalization;
 
 public class GoogleApi : MonoBehaviour {
 
@@ -23,14 +24,21 @@ public class GoogleApi : MonoBehaviour {
     IEnumerator Map()
 
     {
-        url = "https://maps.googleapis.com/maps/api/staticmap?center=" + lat + "," + lon + "&zoom=" + zoom + "&size=" + mapWidth + "x" + mapHeight + "&scale=" + scale + "&maptype=" + mapSelected
-            + "&markers=color:red%7C" + lat + "," + lon + "&key=YOUR_GOOGLE_MAPS_API_KEY";
+        //числа в адресе всегда с точкой, при любом языке телефона
+        string la = lat.ToString(CultureInfo.InvariantCulture), lo = lon.ToString(CultureInfo.InvariantCulture);
+        url = "https://maps.googleapis.com/maps/api/staticmap?center=" + la + "," + lo + "&zoom=" + zoom.ToString(CultureInfo.InvariantCulture) + "&size=" + mapWidth + "x" + mapHeight + "&scale=" + scale + "&maptype=" + mapSelected
+            + "&markers=color:red%7C" + la + "," + lo + "&key=YOUR_GOOGLE_MAPS_API_KEY";
         WWW www = new WWW(url);
 
         yield return www;
 
 
-        img.texture = www.texture; // назначаем картинку, предусмотренную по ссылке, к объекту на сцене
+        if (string.IsNullOrEmpty(www.error))
+        {
+            Destroy(img.texture); // прежняя карта больше не нужна
+            img.texture = www.texture; // назначаем картинку, предусмотренную по ссылке, к объекту на сцене
+        }
+        www.Dispose();
     }
 
     private void OnEnable()
@@ -57,12 +65,12 @@ public class GoogleApi : MonoBehaviour {
 
             if (touchesPrevPosDifference > touchesCurPosDifference)
             {
-                zoom += zoomModifier;
+                zoom -= zoomModifier;
                 StartCoroutine(Map());
             }
             if (touchesPrevPosDifference < touchesCurPosDifference)
             {
-                zoom -= zoomModifier;
+                zoom += zoomModifier;
                 StartCoroutine(Map());
             }
         }

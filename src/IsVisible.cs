@@ -1,5 +1,6 @@
 using UnityEngine;
 
+//Объект с рендерером остаётся активным (иначе OnBecameVisible больше не придёт), показывается и скрывается модель под ним
 public class IsVisible : MonoBehaviour
 {
 
@@ -7,12 +8,12 @@ public class IsVisible : MonoBehaviour
     void OnBecameVisible()
     {
         Debug.Log("visible");
-        gameObject.SetActive(true);
+        foreach (Transform child in transform) child.gameObject.SetActive(true);
     }
 
     void OnBecameInvisible()
     {
         Debug.Log("invisible");
-        gameObject.SetActive(false);
+        foreach (Transform child in transform) child.gameObject.SetActive(false);
     }
 }

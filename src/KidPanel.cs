@@ -206,6 +206,7 @@ public class KidPanel : MonoBehaviour
             if (www.isNetworkError || www.isHttpError)
             {
                 Debug.Log(www.error);
+                Date = null;
             }
             else
             {
@@ -286,7 +287,7 @@ public class KidPanel : MonoBehaviour
                 //Парсинг описания
                 string text = "";
                 int num = desc.IndexOf(DsTeg);
-                text = desc.Remove(0, num + DsTeg.Length).Trim();
+                text = desc.Remove(0, num == -1 ? 0 : num + DsTeg.Length).Trim();
                 int num2 = text.IndexOf(searchTeg);
                 if (num2 != -1)
                 {
@@ -325,7 +326,7 @@ public class KidPanel : MonoBehaviour
             UpdateItems();
         }
         catch (Exception ex)
-        { Debug.Log(ex.ToString()); }
+        { Debug.Log(ex.ToString()); concerteNotFoundPanel.SetActive(true); }
 
     }
     
@@ -366,7 +367,7 @@ public class KidPanel : MonoBehaviour
     }
     public string DecriptLocation(string stlocationID)
     {
-        int locationID = int.Parse(stlocationID);
+        int.TryParse(stlocationID, out int locationID);
         string location = ""; 
         switch (locationID)
         {
@@ -393,6 +394,7 @@ public class KidPanel : MonoBehaviour
         {
             image.texture = DownloadHandlerTexture.GetContent(request);
         }
+        request.Dispose();
     }
     IEnumerator DescImg(string MediaUrl, RawImage image)
     {
@@ -413,6 +415,7 @@ public class KidPanel : MonoBehaviour
 
             image.rectTransform.GetComponent<LayoutElement>().preferredHeight = MainWidth * h;
         }
+        request.Dispose();
     }
 
     float MainWidth = 1006;

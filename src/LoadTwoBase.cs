@@ -14,12 +14,12 @@ public class LoadTwoBase : MonoBehaviour
 
     void Update()
     {
-        if (Application.platform == RuntimePlatform.Android)
+        if (Application.platform == RuntimePlatform.Android && Application.dataPath.Contains(".obb"))
         {
             if (Application.dataPath.Contains(".obb") && !obbisok)
             {
-                if (!Directory.Exists(Path.GetDirectoryName(Application.persistentDataPath + "/" + paths[0])) &&
-                !Directory.Exists(Path.GetDirectoryName(Application.persistentDataPath + "/" + paths[1])))
+                if (!File.Exists(Application.persistentDataPath + "/" + paths[0]) ||
+                !File.Exists(Application.persistentDataPath + "/" + paths[1]))
                 {
                     sl.gameObject.SetActive(true);
                     StartCoroutine(CheckSetUp());

@@ -74,6 +74,10 @@ public class ModnayaClassica : MonoBehaviour
         }
 
         Debug.Log("moda");
+        if (Date == null)
+        {
+            yield break;
+        }
 
 
         list = new List<string>[2];
@@ -130,6 +134,7 @@ public class ModnayaClassica : MonoBehaviour
             image.texture = DownloadHandlerTexture.GetContent(request);
             image.SetNativeSize();
         }
+        request.Dispose();
     }
 
     public void UpdateItems()

@@ -305,7 +305,7 @@ public class Concert : MonoBehaviour
                 var divClass = @"<div class=";
                 String strItemTextReplace = "";
                 int first = item.IndexOf(finalChapterHeader);
-                strItemTextReplace = item.Remove(0, first + finalChapterHeader.Length).Trim();
+                strItemTextReplace = item.Remove(0, first == -1 ? 0 : first + finalChapterHeader.Length).Trim();
                 int first1 = strItemTextReplace.IndexOf(divClass);
                 if (first1 != -1)
                 {
@@ -368,7 +368,7 @@ public void FirstClick()
 //расшифровка локации концерта, Местным по локации не подгружались концерты
 public string DecriptLocation(string stlocationID)
 {
-    int id = int.Parse(stlocationID);
+    int.TryParse(stlocationID, out int id);
     string stlocation = "";
     switch (id)
     {
@@ -403,6 +403,7 @@ private IEnumerator DescImg(string MediaUrl, RawImage image)
         image.rectTransform.GetComponent<LayoutElement>().preferredHeight = MainWidth * koef;
 
     }
+    request.Dispose();
 }
 
 private IEnumerator Icon(string MediaUrl, RawImage image)
@@ -422,6 +423,7 @@ private IEnumerator Icon(string MediaUrl, RawImage image)
         image.texture = ((DownloadHandlerTexture)request.downloadHandler).texture;
 
     }
+    request.Dispose();
 }
 
 //Конвертация дат
@@ -1009,7 +1011,7 @@ private void SendingNotificationsPush(string NameConcert, string DateConcert)
     CreateChannel();
     var DateForNotification = ConvertDateShow(DateConcert);
     System.DateTime currentTime = System.DateTime.Now;
-    TimeSpan difference = System.DateTime.Parse(DateConcert) - currentTime;
+    TimeSpan difference = ConverteDate(DateConcert) - currentTime;
     if (difference.TotalHours >= 72)
     {
         int time = (int)difference.TotalHours - 72;
@@ -1045,6 +1047,10 @@ public void ShowWishList()
     else
     {
         Panel2.SetActive(true);
+        foreach (Transform child in contentWish)
+        {
+            Destroy(child.gameObject);
+        }
         String Idss = PlayerPrefs.GetString("IDS");
         Debug.Log(Idss + "все что есть");
         string[] stringSeparators = new string[] { "," };
@@ -1444,6 +1450,7 @@ private IEnumerator Upload(int GenreId)
         if (www.isNetworkError || www.isHttpError)
         {
             Debug.Log(www.error);
+            Date1 = new DateGenre { infos = new InfoGenre[0] };
         }
         else
         {
@@ -1553,7 +1560,7 @@ private IEnumerator Upload(int GenreId)
                     var divClass = @"<div class=";
                     String strItemTextReplace = "";
                     int first = item.IndexOf(finalChapterHeader);
-                    strItemTextReplace = item.Remove(0, first + finalChapterHeader.Length).Trim();
+                    strItemTextReplace = item.Remove(0, first == -1 ? 0 : first + finalChapterHeader.Length).Trim();
                     int first1 = strItemTextReplace.IndexOf(divClass);
                     if (first1 != -1)
                     {

@@ -1,3 +1,4 @@
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using static Session;
@@ -112,6 +113,10 @@ public class AppTests
         s.Do("tap Btn1", "tap WishList");
         List<string> ids = Concerts("/Genre", "GenreId", "125").Select(g => g.Id).ToList();
         Assert.Equal(new[] { All[0].Name, All[1].Name, All[2].Name, All.First(e => e.Id == ids[0]).Name }, Names(s.Block("WishList")));
+        Find<Concert>().ShowWishList();
+        Engine.RunUntilIdle();
+        s.Do("screen");
+        Assert.Equal(new[] { All[0].Name, All[1].Name, All[2].Name, All.First(e => e.Id == ids[0]).Name }, Names(s.Block("WishList")));
         s.Do("tap WishList/WishContent/DeleteWishList");
         Assert.Equal(new[] { All[1].Name, All[2].Name, All.First(e => e.Id == ids[0]).Name }.Order(), Names(s.Block("WishList")).Order());
         s.Do("tap Delete", "tap Btn1", "tap WishList");
@@ -130,6 +135,11 @@ public class AppTests
         Assert.Contains("Notification [Default Channel] " + All[far].Start.AddHours(-72).ToString("dd.MM.yyyy"), s.Printed);
         Assert.Contains("Просили напомнить. " + All[far].Start.ToString("dd") + " ", s.Printed);
         Assert.Contains("состоится концерт " + All[far].Name, s.Printed);
+
+        using var english = new Session();
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+        english.Do("tap Btn2", "tap AllMonths", "tap AddWishList " + (far + 1));
+        Assert.Contains("Notification [Default Channel] " + All[far].Start.AddHours(-72).ToString("d"), english.Printed);
     }
 
     [Fact]
@@ -142,7 +152,12 @@ public class AppTests
         List<string> ids = Concerts("/Genre", "GenreId", "125").Select(g => g.Id).ToList();
         Assert.Contains("HeadGenre: ОРГАН", s.Screen);
         Assert.Equal(NamesWhere(e => ids.Contains(e.Id)), Names(s.Block("ConcertsPanel/Content")));
-        s.Do("tap OpenConcerte 1", "key escape");
+        s.Do("tap OpenConcerte 1");
+        Input.Press(KeyCode.Escape);
+        Engine.Frame();
+        Input.Press(KeyCode.Escape);
+        Engine.RunUntilIdle();
+        s.Do("screen");
         Assert.Equal("", s.Block("ConcertsPanel/ConcerteWindow"));
         Assert.Contains("ConcertsPanel", s.Screen);
         s.Do("key escape");
@@ -240,15 +255,17 @@ public class AppTests
     [Fact]
     public void HallInfoLoadsTheMapAndPinchZoomLoadsItAgain()
     {
-        using var s = new Session();
+        using var site = new Site();
+        using var s = new Session(site.Address);
         s.Do("tap Info");
         Assert.Contains("Map (320x200)", s.Block("InfoPanel"));
         GoogleApi map = Find<GoogleApi>();
         map.img.texture = null;
-        s.Do("pinch in");
+        s.Do("pinch out");
         Assert.True(map.zoom > 14f);
         Assert.NotNull(map.img.texture);
-        s.Do("pinch out");
+        Assert.Contains("center=55,61&zoom=" + map.zoom.ToString(System.Globalization.CultureInfo.InvariantCulture) + "&", site.Asked.Last(a => a.Contains("staticmap")));
+        s.Do("pinch in");
         Assert.True(map.zoom < 14.1f);
     }
 
@@ -284,5 +301,32 @@ public class AppTests
         s.Do("tap Btn2");
         Assert.Empty(Names(s.Block("Panel2/Content")));
         Assert.Contains("NotFound: Концерты не найдены", s.Block("Panel2"));
+        s.Do("tap Btn3", "tap Genre 8");
+        Assert.Contains("NotFound: Концерты не найдены", s.Block("ConcertsPanel"));
+        s.Do("tap Btn1", "tap Moda");
+        Assert.DoesNotContain("ModnayaClassica.Upload", s.Logged);
+    }
+
+    [Fact]
+    public void ConcertsWithNoHallOrNoHeaderMarkerStillShowEverywhere()
+    {
+        using var site = new Site();
+        Func<JArray, JArray> change = a =>
+        {
+            a[0]["location"] = "";
+            foreach (JToken e in a.Where(e => e["description"] != null)) e["description"] = ((string)e["description"]).Replace("<div class=\"sp\">&nbsp;</div>", "");
+            return a;
+        };
+        foreach (string address in new[] { "/Main", "/Concert", "/Genre1", "/DetyamInfo" }) site.Change[address] = change;
+        using var s = new Session(site.Address);
+        Assert.Equal(10, s.Block("Scene1").Split('\n').Count(l => l.Contains("[HomeConcert] (320x200)")));
+        s.Do("tap Btn2", "tap AllMonths");
+        Assert.Equal(NamesWhere(e => true), Names(s.Block("Panel2/Content")));
+        Assert.Contains("Artists: Академический симфонический оркестрДирижёр Иван Петров", s.Block("Panel2/Content"));
+        s.Do("tap Btn3", "tap Genre 8");
+        Assert.Equal(new[] { "Органные вечера. Бах", "Органная мозаика" }, Names(s.Block("ConcertsPanel/Content")));
+        Assert.Contains("Artists: Орган: Мария Смирнова", s.Block("ConcertsPanel/Content"));
+        s.Do("tap Btn1", "tap Kids");
+        Assert.Contains("Artists: Музыкальная сказка для детей", s.Block("KidPanel/Content"));
     }
 }

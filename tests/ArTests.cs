@@ -11,13 +11,14 @@ public class ArTests
         s.Do("tap Btn5");
         Assert.Equal("main", Engine.SceneName);
         IsVisible model = Find<IsVisible>();
+        GameObject mesh = model.transform.Find("Mesh").gameObject;
         Engine.SendMessage(model.gameObject, "OnBecameVisible");
-        Assert.True(model.gameObject.activeSelf);
+        Assert.True(mesh.activeSelf);
         s.Do("lost ImageTarget");
         Assert.Equal("main", Engine.SceneName);
-        Assert.False(model.gameObject.activeSelf);
+        Assert.False(mesh.activeSelf);
         s.Do("found ImageTarget");
-        Assert.True(model.gameObject.activeSelf);
+        Assert.True(mesh.activeSelf);
         Assert.Equal("MainMenu", Engine.SceneName);
     }
 
@@ -58,6 +59,21 @@ public class ArTests
             }
             Assert.Equal(50f, first.sl.value);
             Assert.Equal(50f, two.sl.value);
+            Assert.Equal("main", Engine.SceneName);
+
+            // A file of each base missing from the shared folder, which is there: both are unpacked again.
+            File.Delete(Path.Combine(Application.persistentDataPath, "Vuforia", "Zlar.xml"));
+            File.Delete(Path.Combine(Application.persistentDataPath, "Vuforia", "vuforiaTest.dat"));
+            Engine.LoadScene(2);
+            Engine.RunUntilIdle();
+            Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Vuforia", "Zlar.xml")));
+            Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Vuforia", "vuforiaTest.dat")));
+            Assert.Equal("main", Engine.SceneName);
+
+            // No expansion file: the datasets are in the package, the camera loads at once.
+            Environment.SetEnvironmentVariable("UNITY_DATA_PATH", "/data/app/concerthall/base.apk");
+            Engine.LoadScene(2);
+            Engine.RunUntilIdle();
             Assert.Equal("main", Engine.SceneName);
         }
         finally

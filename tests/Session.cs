@@ -11,7 +11,8 @@ public sealed class Session : IDisposable
 {
     public static readonly string Web = Environment.GetEnvironmentVariable("WEB_SERVER") ?? "http://127.0.0.1:6565";
     readonly StringWriter printed = new StringWriter();
-    readonly TextWriter console = Console.Out;
+    readonly StringWriter logged = new StringWriter();
+    readonly TextWriter console = Console.Out, errors = Console.Error;
     readonly Player player = new Player();
     public string Screen;
 
@@ -22,6 +23,7 @@ public sealed class Session : IDisposable
         Environment.SetEnvironmentVariable("DB_SERVER", Environment.GetEnvironmentVariable("DB_SERVER") ?? "127.0.0.1");
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Directory.CreateTempSubdirectory().FullName);
         Console.SetOut(printed);
+        Console.SetError(logged);
         Screen = player.Start();
     }
 
@@ -34,7 +36,14 @@ public sealed class Session : IDisposable
     // What the app printed: OpenURL and notifications.
     public string Printed => printed.ToString();
 
-    public void Dispose() => Console.SetOut(console);
+    // What the app logged (Debug.Log), exceptions among it.
+    public string Logged => logged.ToString();
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        Console.SetError(errors);
+    }
 
     // The indented block of the screen under a path of object names (Panel2/Content).
     public string Block(string path)
@@ -69,4 +78,53 @@ public sealed class Session : IDisposable
         return JArray.Parse(json).Select(e => new Event((string)e["name"],
             DateTime.ParseExact((string)e["start1"] ?? "01-01-0001 00:00:00", "dd-MM-yyyy HH:mm:ss", null), int.Parse((string)e["location"] ?? "0"), (string)e["id"] ?? (string)e["ide"])).ToList();
     }
+}
+
+// The site as the API stand-in answers it, but for the addresses a test changes (a changed answer, or an
+// error where the change gives null); it keeps every address it was asked.
+public sealed class Site : IDisposable
+{
+    readonly System.Net.HttpListener listener = new System.Net.HttpListener();
+    readonly HttpClient http = new HttpClient();
+    public readonly Dictionary<string, Func<JArray, JArray>> Change = new Dictionary<string, Func<JArray, JArray>>();
+    public readonly List<string> Asked = new List<string>();
+    public readonly string Address;
+
+    public Site()
+    {
+        var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        free.Start();
+        Address = "http://127.0.0.1:" + ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+        free.Stop();
+        listener.Prefixes.Add(Address + "/");
+        listener.Start();
+        string web = Session.Web;
+        Task.Run(async () =>
+        {
+            while (listener.IsListening)
+            {
+                System.Net.HttpListenerContext c;
+                try { c = await listener.GetContextAsync(); } catch { return; }
+                string path = c.Request.Url.AbsolutePath;
+                lock (Asked) Asked.Add(c.Request.Url.PathAndQuery);
+                var ask = new HttpRequestMessage(new HttpMethod(c.Request.HttpMethod), web + c.Request.Url.PathAndQuery);
+                if (c.Request.HasEntityBody)
+                {
+                    ask.Content = new StreamContent(c.Request.InputStream);
+                    ask.Content.Headers.ContentType = System.Net.Http.Headers.MediaTypeHeaderValue.Parse(c.Request.ContentType);
+                }
+                byte[] body = await (await http.SendAsync(ask)).Content.ReadAsByteArrayAsync();
+                if (Change.TryGetValue(path, out var change))
+                {
+                    JArray changed = change(JArray.Parse(System.Text.Encoding.UTF8.GetString(body)));
+                    c.Response.StatusCode = changed == null ? 500 : 200;
+                    body = System.Text.Encoding.UTF8.GetBytes(changed?.ToString() ?? "");
+                }
+                await c.Response.OutputStream.WriteAsync(body);
+                c.Response.Close();
+            }
+        });
+    }
+
+    public void Dispose() => listener.Close();
 }

@@ -158,7 +158,7 @@ namespace UnityEngine
     }
 
     // Fetches an address (WEB_SERVER applies) or reads a local file, in the background.
-    public class WWW
+    public class WWW : IDisposable
     {
         readonly Task<Networking.Response> task;
         public string url { get; }
@@ -166,6 +166,9 @@ namespace UnityEngine
         public string error => task.Result.error;
         public byte[] bytes => task.Result.data;
         public Texture2D texture => Texture2D.Load(bytes);
+        public void Dispose()
+        {
+        }
 
         public WWW(string url)
         {
