@@ -80,8 +80,8 @@ public sealed class Session : IDisposable
     }
 }
 
-// The site as the API stand-in answers it, but for the addresses a test changes (a changed answer, or an
-// error where the change gives null); it keeps every address it was asked.
+// The site as the API stand-in answers it, but for the addresses whose answer a test changes; it keeps
+// every address it was asked.
 public sealed class Site : IDisposable
 {
     readonly System.Net.HttpListener listener = new System.Net.HttpListener();
@@ -105,8 +105,7 @@ public sealed class Site : IDisposable
             {
                 System.Net.HttpListenerContext c;
                 try { c = await listener.GetContextAsync(); } catch { return; }
-                string path = c.Request.Url.AbsolutePath;
-                lock (Asked) Asked.Add(c.Request.Url.PathAndQuery);
+                Asked.Add(c.Request.Url.PathAndQuery);
                 var ask = new HttpRequestMessage(new HttpMethod(c.Request.HttpMethod), web + c.Request.Url.PathAndQuery);
                 if (c.Request.HasEntityBody)
                 {
@@ -114,11 +113,9 @@ public sealed class Site : IDisposable
                     ask.Content.Headers.ContentType = System.Net.Http.Headers.MediaTypeHeaderValue.Parse(c.Request.ContentType);
                 }
                 byte[] body = await (await http.SendAsync(ask)).Content.ReadAsByteArrayAsync();
-                if (Change.TryGetValue(path, out var change))
+                if (Change.TryGetValue(c.Request.Url.AbsolutePath, out var change))
                 {
-                    JArray changed = change(JArray.Parse(System.Text.Encoding.UTF8.GetString(body)));
-                    c.Response.StatusCode = changed == null ? 500 : 200;
-                    body = System.Text.Encoding.UTF8.GetBytes(changed?.ToString() ?? "");
+                    body = System.Text.Encoding.UTF8.GetBytes(change(JArray.Parse(System.Text.Encoding.UTF8.GetString(body))).ToString());
                 }
                 await c.Response.OutputStream.WriteAsync(body);
                 c.Response.Close();
