@@ -66,9 +66,8 @@ public class AbonementPanel : MonoBehaviour
             {
                 Debug.Log("Form upload complete!");
                 Debug.Log(www.downloadHandler.text);
-                DataAbonement obj = JsonUtility.FromJson<DataAbonement>("{ \"infos\":" + www.downloadHandler.text + "}");
-                this.Date = obj;
-                Debug.Log(obj.infos.Length);
+                Date = JsonUtility.FromJson<DataAbonement>("{ \"infos\":" + www.downloadHandler.text + "}");
+                Debug.Log(Date.infos.Length);
             }
         }
 

@@ -160,8 +160,7 @@ public class Concert : MonoBehaviour
             {
                 Debug.Log(www.downloadHandler.text);
                 string jsonString = "{ \"infos\":" + www.downloadHandler.text + "}";
-                DataConcert date = JsonUtility.FromJson<DataConcert>(jsonString);
-                Date = date;
+                Date = JsonUtility.FromJson<DataConcert>(jsonString);
             }
 
             today = DateTime.Now;
@@ -1459,9 +1458,8 @@ private IEnumerator Upload(int GenreId)
 
             string jsonString = "{ \"infos\":" + www.downloadHandler.text + "}";
             Debug.Log(jsonString);
-            DateGenre date = JsonUtility.FromJson<DateGenre>(jsonString);
-            Date1 = date;
-            Debug.Log(date.infos.Length);
+            Date1 = JsonUtility.FromJson<DateGenre>(jsonString);
+            Debug.Log(Date1.infos.Length);
 
         }
     }
@@ -1493,9 +1491,8 @@ private IEnumerator Upload(int GenreId)
             
             string jsonString = "{ \"infos\":" + www.downloadHandler.text + "}";
             Debug.Log(jsonString);
-            DateGenre date = JsonUtility.FromJson<DateGenre>(jsonString);
-            Date2 = date;
-            Debug.Log(date.infos.Length);
+            Date2 = JsonUtility.FromJson<DateGenre>(jsonString);
+            Debug.Log(Date2.infos.Length);
         }
     }
 

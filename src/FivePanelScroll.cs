@@ -87,9 +87,8 @@ public class FivePanelScroll : MonoBehaviour
             {
                 Debug.Log("Form upload complete!");
                 Debug.Log(www.downloadHandler.text);
-                var Parse = JsonUtility.FromJson<DataPanelScroll>("{ \"infos\":" + www.downloadHandler.text + "}");
-                Date = Parse;
-                Debug.Log(Parse.infos.Length);
+                Date = JsonUtility.FromJson<DataPanelScroll>("{ \"infos\":" + www.downloadHandler.text + "}");
+                Debug.Log(Date.infos.Length);
             }
         }
 

@@ -164,9 +164,8 @@ public class GenrePanel : MonoBehaviour
             {
                 Debug.Log("Form upload complete!");
                 Debug.Log(www.downloadHandler.text);
-                DateGenre dsd = JsonUtility.FromJson<DateGenre>("{ \"infos\":" + www.downloadHandler.text + "}");
-                Date = dsd;
-                Debug.Log(dsd.infos.Length);
+                Date = JsonUtility.FromJson<DateGenre>("{ \"infos\":" + www.downloadHandler.text + "}");
+                Debug.Log(Date.infos.Length);
 
 
             }
@@ -197,9 +196,8 @@ public class GenrePanel : MonoBehaviour
                 Debug.Log(www.downloadHandler.text);
                 string dds = "{ \"infos\":" + www.downloadHandler.text + "}";
                 Debug.Log(dds);
-                DateGenre dsd = JsonUtility.FromJson<DateGenre>(dds);
-                Date2 = dsd;
-                Debug.Log(dsd.infos.Length);
+                Date2 = JsonUtility.FromJson<DateGenre>(dds);
+                Debug.Log(Date2.infos.Length);
 
 
             }

@@ -59,9 +59,8 @@ public class IzmeneniaAfishaLoad : MonoBehaviour
                     Debug.Log(www.downloadHandler.text);
 
 
-                    Izmenenya text = JsonUtility.FromJson<Izmenenya>("{ \"infos\":" + www.downloadHandler.text + "}");
-                    Date = text;
-                    Debug.Log(text.infos.Length);
+                    Date = JsonUtility.FromJson<Izmenenya>("{ \"infos\":" + www.downloadHandler.text + "}");
+                    Debug.Log(Date.infos.Length);
                 }
                 
                     foreach (var p in Date.infos)
@@ -134,7 +133,6 @@ public class IzmeneniaAfishaLoad : MonoBehaviour
         var commentString = n.ChildNodes.Where(x => x.HasClass("span10")).Select(x => x.InnerText.Trim()).Single()
            .Split('\r');
         string[] dataStrings = date.Split('\r');
-        Concert tempKid;
         string commText = "";
         string dateText = "";
         if (commentString.Length > 1)
@@ -159,9 +157,7 @@ public class IzmeneniaAfishaLoad : MonoBehaviour
 
         
 
-        tempKid=new Concert {  Date= dateText, CommText= commText };
-            
-        concertList.Add(tempKid);
+        concertList.Add(new Concert {  Date= dateText, CommText= commText });
     }
     private void OnReceivedModels(TestItemModel[] models)
     {

@@ -164,12 +164,11 @@ public class KidPanel : MonoBehaviour
                 Debug.Log("Form upload complete!");
 
 
-                DataKid text2 = JsonUtility.FromJson<DataKid>("{ \"infos\":" + www.downloadHandler.text + "}");
-                Date = text2;
+                Date = JsonUtility.FromJson<DataKid>("{ \"infos\":" + www.downloadHandler.text + "}");
 
 
                 
-                Debug.Log(text2.infos.Length);
+                Debug.Log(Date.infos.Length);
             }
         }
         try
@@ -215,8 +214,7 @@ public class KidPanel : MonoBehaviour
                 Debug.Log(www.downloadHandler.text);
 
 
-                DataKid text2 = JsonUtility.FromJson<DataKid>("{ \"infos\":" + www.downloadHandler.text + "}");
-                Date = text2;
+                Date = JsonUtility.FromJson<DataKid>("{ \"infos\":" + www.downloadHandler.text + "}");
 
             }
         }

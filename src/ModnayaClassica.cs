@@ -67,9 +67,7 @@ public class ModnayaClassica : MonoBehaviour
 
 
 
-                modnaya text2 = JsonUtility.FromJson<modnaya>("{ \"infos\":" + www.downloadHandler.text + "}");
-
-                Date = text2;
+                Date = JsonUtility.FromJson<modnaya>("{ \"infos\":" + www.downloadHandler.text + "}");
             }
         }
 
