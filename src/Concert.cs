@@ -396,8 +396,8 @@ private IEnumerator DescImg(string MediaUrl, RawImage image)
 
         image.SetNativeSize();
 
-        var height = image.rectTransform.GetComponent<RectTransform>().rect.height;
-        var width = image.rectTransform.GetComponent<RectTransform>().rect.width;
+        var height = image.rectTransform.rect.height;
+        var width = image.rectTransform.rect.width;
         var koef = height / width;
         image.rectTransform.GetComponent<LayoutElement>().preferredHeight = MainWidth * koef;
 
@@ -505,14 +505,14 @@ public void ResetMonth()
 
 private void CreateConcert(ConcertClass model)
 {
-    GameObject viewGameObject = Instantiate(prefab.gameObject) as GameObject;
+    GameObject viewGameObject = Instantiate(prefab.gameObject);
     viewGameObject.transform.SetParent(content.transform, false);
     InitializeItemView(viewGameObject, model);
 }
 
 private void CreateConcertWish(ConcertClass model)
 {
-    GameObject viewGameObject = Instantiate(prefab.gameObject) as GameObject;
+    GameObject viewGameObject = Instantiate(prefab.gameObject);
     viewGameObject.transform.SetParent(contentWish.transform, false);
     viewGameObject.name = "WishContent";
     InitializeItemView(viewGameObject, model);
@@ -860,7 +860,7 @@ public void OpenConcertePage(string Date, string Time, string Location, string I
     {
         for (int i = 0; i < ListListPhoto[Number].Count; i++)
         {
-            GameObject PrefPanel2 = Instantiate(ImgPrefab.gameObject) as GameObject;
+            GameObject PrefPanel2 = Instantiate(ImgPrefab.gameObject);
             PrefPanel2.transform.SetParent(PhotoPanel, false);
             if (ListListPhoto[Number][i].IndexOf("https") != -1)
             {
@@ -879,7 +879,7 @@ public void OpenConcertePage(string Date, string Time, string Location, string I
     {
         for (int i = 0; i < ListListVideo[Number].Count; i++)
         {
-            GameObject PrefPanel2 = Instantiate(VideoPrefab.gameObject) as GameObject;
+            GameObject PrefPanel2 = Instantiate(VideoPrefab.gameObject);
             PrefPanel2.transform.SetParent(VideoPanel, false);
             int tempi = i;
 
@@ -952,7 +952,7 @@ private void FirstLoad(int id)
     {
     for (int i = 0; i < ListListPhoto[id].Count; i++)
     {
-        GameObject PrefPanel2 = Instantiate(ImgPrefab.gameObject) as GameObject;
+        GameObject PrefPanel2 = Instantiate(ImgPrefab.gameObject);
         PrefPanel2.transform.SetParent(PhotoPanel, false);
         if (ListListPhoto[id][i].IndexOf("https") != -1)
         {
@@ -972,7 +972,7 @@ private void FirstLoad(int id)
     {
     for (int i = 0; i < ListListVideo[id].Count; i++)
     {
-        GameObject PrefPanel2 = Instantiate(VideoPrefab.gameObject) as GameObject;
+        GameObject PrefPanel2 = Instantiate(VideoPrefab.gameObject);
         PrefPanel2.transform.SetParent(VideoPanel, false);
         int tempi = i;
 
@@ -1356,7 +1356,7 @@ public void OpenConcerteFromMainPage(int id)
         {
             for (int i = 0; i < ListListPhoto[id].Count; i++)
             {
-                GameObject PrefPanel2 = Instantiate(ImgPrefab.gameObject) as GameObject;
+                GameObject PrefPanel2 = Instantiate(ImgPrefab.gameObject);
                 PrefPanel2.transform.SetParent(PhotoPanel, false);
                 if (ListListPhoto[id][i].IndexOf("https") != -1)
                 {
@@ -1375,7 +1375,7 @@ public void OpenConcerteFromMainPage(int id)
         {
             for (int i = 0; i < ListListVideo[id].Count; i++)
             {
-                GameObject PrefPanel2 = Instantiate(VideoPrefab.gameObject) as GameObject;
+                GameObject PrefPanel2 = Instantiate(VideoPrefab.gameObject);
                 PrefPanel2.transform.SetParent(VideoPanel, false);
                 int tempi = i;
 

@@ -384,8 +384,8 @@ public class GenrePanel : MonoBehaviour
         {
             image.texture = ((DownloadHandlerTexture)request.downloadHandler).texture;
             image.SetNativeSize();
-            float width = image.rectTransform.GetComponent<RectTransform>().rect.width;
-            float height = image.rectTransform.GetComponent<RectTransform>().rect.height;
+            float width = image.rectTransform.rect.width;
+            float height = image.rectTransform.rect.height;
             float otn = height / width;
             image.rectTransform.GetComponent<LayoutElement>().preferredHeight = MainWidth * otn;
         }

@@ -407,8 +407,8 @@ public class KidPanel : MonoBehaviour
             image.texture = DownloadHandlerTexture.GetContent(request);
             image.SetNativeSize();
 
-            float w = image.rectTransform.GetComponent<RectTransform>().rect.width;
-            float h = image.rectTransform.GetComponent<RectTransform>().rect.height / w;
+            float w = image.rectTransform.rect.width;
+            float h = image.rectTransform.rect.height / w;
             
 
             image.rectTransform.GetComponent<LayoutElement>().preferredHeight = MainWidth * h;
