@@ -29,7 +29,7 @@ public class AbonementPanel : MonoBehaviour
     public Text ShowDesc;
     private bool IsFoundConcerte = true;
 
-    private DataAbonement Date;
+    private DataAbonement Data;
     private bool IsFirst = true;
 
 
@@ -66,12 +66,12 @@ public class AbonementPanel : MonoBehaviour
             {
                 Debug.Log("Form upload complete!");
                 Debug.Log(www.downloadHandler.text);
-                Date = JsonUtility.FromJson<DataAbonement>("{ \"infos\":" + www.downloadHandler.text + "}");
-                Debug.Log(Date.infos.Length);
+                Data = JsonUtility.FromJson<DataAbonement>("{ \"infos\":" + www.downloadHandler.text + "}");
+                Debug.Log(Data.infos.Length);
             }
         }
 
-        if (Date == null)
+        if (Data == null)
         {
             yield break;
         }
@@ -82,7 +82,7 @@ public class AbonementPanel : MonoBehaviour
         list[2] = new List<string>();
         list[3] = new List<string>();
 
-        foreach (InfoAbonement ss in Date.infos)
+        foreach (InfoAbonement ss in Data.infos)
         {
             list[0].Add((ss.title == null ? "" : ss.title));
             list[1].Add((ss.introtext == null ? "" : ss.introtext));

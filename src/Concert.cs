@@ -113,9 +113,9 @@ public class Concert : MonoBehaviour
 
     }
 
-    DataConcert Date;
-    private DateGenre Date1;
-    private DateGenre Date2 { get; set; }
+    DataConcert Data;
+    private DateGenre Data1;
+    private DateGenre Data2 { get; set; }
 
     private bool prog;
     private int ID;
@@ -160,7 +160,7 @@ public class Concert : MonoBehaviour
             {
                 Debug.Log(www.downloadHandler.text);
                 string jsonString = "{ \"infos\":" + www.downloadHandler.text + "}";
-                Date = JsonUtility.FromJson<DataConcert>(jsonString);
+                Data = JsonUtility.FromJson<DataConcert>(jsonString);
             }
 
             today = DateTime.Now;
@@ -243,7 +243,7 @@ public class Concert : MonoBehaviour
 
         try
         {
-            foreach (InfoConcert info in Date.infos)
+            foreach (InfoConcert info in Data.infos)
             {
 
 
@@ -260,7 +260,7 @@ public class Concert : MonoBehaviour
 
             prog = true;
 
-            foreach (InfoConcert inf in Date.infos)
+            foreach (InfoConcert inf in Data.infos)
             {
             }
 
@@ -1449,7 +1449,7 @@ private IEnumerator Upload(int GenreId)
         if (www.isNetworkError || www.isHttpError)
         {
             Debug.Log(www.error);
-            Date1 = new DateGenre { infos = new InfoGenre[0] };
+            Data1 = new DateGenre { infos = new InfoGenre[0] };
         }
         else
         {
@@ -1458,13 +1458,13 @@ private IEnumerator Upload(int GenreId)
 
             string jsonString = "{ \"infos\":" + www.downloadHandler.text + "}";
             Debug.Log(jsonString);
-            Date1 = JsonUtility.FromJson<DateGenre>(jsonString);
-            Debug.Log(Date1.infos.Length);
+            Data1 = JsonUtility.FromJson<DateGenre>(jsonString);
+            Debug.Log(Data1.infos.Length);
 
         }
     }
 
-    foreach (InfoGenre item in Date1.infos)
+    foreach (InfoGenre item in Data1.infos)
     {
         Searchlist[0].Add(item.ide);
     }
@@ -1491,8 +1491,8 @@ private IEnumerator Upload(int GenreId)
             
             string jsonString = "{ \"infos\":" + www.downloadHandler.text + "}";
             Debug.Log(jsonString);
-            Date2 = JsonUtility.FromJson<DateGenre>(jsonString);
-            Debug.Log(Date2.infos.Length);
+            Data2 = JsonUtility.FromJson<DateGenre>(jsonString);
+            Debug.Log(Data2.infos.Length);
         }
     }
 
@@ -1500,7 +1500,7 @@ private IEnumerator Upload(int GenreId)
     {
         if (Searchlist[0].Count != 0)
         {
-            foreach (InfoGenre info in Date2.infos)
+            foreach (InfoGenre info in Data2.infos)
             {
                 list2[0].Add(info.icon != null ? info.icon : "");
                 list2[1].Add(info.location != null ? info.location : "");

@@ -50,7 +50,7 @@ public class FivePanelScroll : MonoBehaviour
     public GameObject load1;
 
     public static bool ON;
-    private DataPanelScroll Date;
+    private DataPanelScroll Data;
     public static List<string> currentlist;
     private string url;
     
@@ -87,12 +87,12 @@ public class FivePanelScroll : MonoBehaviour
             {
                 Debug.Log("Form upload complete!");
                 Debug.Log(www.downloadHandler.text);
-                Date = JsonUtility.FromJson<DataPanelScroll>("{ \"infos\":" + www.downloadHandler.text + "}");
-                Debug.Log(Date.infos.Length);
+                Data = JsonUtility.FromJson<DataPanelScroll>("{ \"infos\":" + www.downloadHandler.text + "}");
+                Debug.Log(Data.infos.Length);
             }
         }
 
-        if (Date == null || Date.infos == null)
+        if (Data == null || Data.infos == null)
         {
             yield break;
         }
@@ -130,10 +130,10 @@ public class FivePanelScroll : MonoBehaviour
         PlaceCurrentlist.Add(PlaceTxt9);
         PlaceCurrentlist.Add(PlaceTxt10);
 
-        for (int i = 0; i < Date.infos.Length; i++)
+        for (int i = 0; i < Data.infos.Length; i++)
         {
-            list[0].Add(Date.infos[i].icon == null ? "" : Date.infos[i].icon);
-            list[1].Add(Date.infos[i].location == null ? "" : Date.infos[i].location);
+            list[0].Add(Data.infos[i].icon == null ? "" : Data.infos[i].icon);
+            list[1].Add(Data.infos[i].location == null ? "" : Data.infos[i].location);
         }
 
         for (int i = 0; i < images.Count && i < list[0].Count; i++)

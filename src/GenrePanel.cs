@@ -46,8 +46,8 @@ public class GenrePanel : MonoBehaviour
     Dictionary<string, string> DictDW;
     Dictionary<int, string> DictMonth;
     Dictionary<int, string> DictGenre;
-    DateGenre Date;
-    DateGenre Date2;
+    DateGenre Data;
+    DateGenre Data2;
     bool IsFoundConcerte = true;
 
     public GameObject ConcerteWindow;
@@ -158,20 +158,20 @@ public class GenrePanel : MonoBehaviour
             if (www.isNetworkError || www.isHttpError)
             {
                 Debug.Log(www.error);
-                Date = new DateGenre { infos = new InfoGenre[0] };
+                Data = new DateGenre { infos = new InfoGenre[0] };
             }
             else
             {
                 Debug.Log("Form upload complete!");
                 Debug.Log(www.downloadHandler.text);
-                Date = JsonUtility.FromJson<DateGenre>("{ \"infos\":" + www.downloadHandler.text + "}");
-                Debug.Log(Date.infos.Length);
+                Data = JsonUtility.FromJson<DateGenre>("{ \"infos\":" + www.downloadHandler.text + "}");
+                Debug.Log(Data.infos.Length);
 
 
             }
         }
 
-        foreach (InfoGenre inf in Date.infos)
+        foreach (InfoGenre inf in Data.infos)
         {
             Searchlist[0].Add(inf.ide);
         }
@@ -188,7 +188,7 @@ public class GenrePanel : MonoBehaviour
             if (www.isNetworkError || www.isHttpError)
             {
                 Debug.Log(www.error);
-                Date2 = new DateGenre { infos = new InfoGenre[0] };
+                Data2 = new DateGenre { infos = new InfoGenre[0] };
             }
             else
             {
@@ -196,8 +196,8 @@ public class GenrePanel : MonoBehaviour
                 Debug.Log(www.downloadHandler.text);
                 string dds = "{ \"infos\":" + www.downloadHandler.text + "}";
                 Debug.Log(dds);
-                Date2 = JsonUtility.FromJson<DateGenre>(dds);
-                Debug.Log(Date2.infos.Length);
+                Data2 = JsonUtility.FromJson<DateGenre>(dds);
+                Debug.Log(Data2.infos.Length);
 
 
             }
@@ -209,7 +209,7 @@ public class GenrePanel : MonoBehaviour
         try {
             if (Searchlist[0].Count != 0)
             {
-                foreach (InfoGenre inf in Date2.infos)
+                foreach (InfoGenre inf in Data2.infos)
                 {
                     list[0].Add(inf.icon ?? "");
                     list[1].Add(inf.location ?? "");
@@ -293,7 +293,7 @@ public class GenrePanel : MonoBehaviour
             }
             try
             {
-                foreach (InfoGenre inf in Date2.infos)
+                foreach (InfoGenre inf in Data2.infos)
                 {
                     LoadedGenre += inf.icon + "@" + inf.location + "@" + inf.name + "@" + inf.start1 + "@" + inf.description + "@" + inf.id + "@#";
                     PlayerPrefs.SetString(GenreId.ToString(), LoadedGenre);

@@ -25,7 +25,7 @@ public class IzmeneniaAfishaLoad : MonoBehaviour
     int modelsCount;
     public RectTransform content;
     private List<Concert> concertList;
-    Izmenenya Date;
+    Izmenenya Data;
     void OnEnable()
     {
 
@@ -59,11 +59,11 @@ public class IzmeneniaAfishaLoad : MonoBehaviour
                     Debug.Log(www.downloadHandler.text);
 
 
-                    Date = JsonUtility.FromJson<Izmenenya>("{ \"infos\":" + www.downloadHandler.text + "}");
-                    Debug.Log(Date.infos.Length);
+                    Data = JsonUtility.FromJson<Izmenenya>("{ \"infos\":" + www.downloadHandler.text + "}");
+                    Debug.Log(Data.infos.Length);
                 }
                 
-                    foreach (var p in Date.infos)
+                    foreach (var p in Data.infos)
                         rowList[0].Add(p.fulltext ?? "");
 
                     concertList = new List<Concert>();

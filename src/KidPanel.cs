@@ -48,10 +48,10 @@ public class KidPanel : MonoBehaviour
     
     public Button cpBuyTikket;
 
-    DataKid Date;
+    DataKid Data;
     //ключ сохраненного списка детских концертов (как у жанров), в списке желаний "номер:ключ"
     const string KidsKey = "Detyam";
-    DataKidM Date2;
+    DataKidM Data2;
 
     void OnEnable()
     {
@@ -164,16 +164,16 @@ public class KidPanel : MonoBehaviour
                 Debug.Log("Form upload complete!");
 
 
-                Date = JsonUtility.FromJson<DataKid>("{ \"infos\":" + www.downloadHandler.text + "}");
+                Data = JsonUtility.FromJson<DataKid>("{ \"infos\":" + www.downloadHandler.text + "}");
 
 
                 
-                Debug.Log(Date.infos.Length);
+                Debug.Log(Data.infos.Length);
             }
         }
         try
         {
-            foreach (var sad in Date.infos)
+            foreach (var sad in Data.infos)
             {
                 Searchlist[0].Add(sad.introtext ?? "");
             }
@@ -205,7 +205,7 @@ public class KidPanel : MonoBehaviour
             if (www.isNetworkError || www.isHttpError)
             {
                 Debug.Log(www.error);
-                Date = null;
+                Data = null;
             }
             else
             {
@@ -214,14 +214,14 @@ public class KidPanel : MonoBehaviour
                 Debug.Log(www.downloadHandler.text);
 
 
-                Date = JsonUtility.FromJson<DataKid>("{ \"infos\":" + www.downloadHandler.text + "}");
+                Data = JsonUtility.FromJson<DataKid>("{ \"infos\":" + www.downloadHandler.text + "}");
 
             }
         }
         string LoadedKids = "";
         try
         {
-            foreach (var sad in Date.infos)
+            foreach (var sad in Data.infos)
             {
                 list[0].Add(sad.icon ?? "");
                 list[1].Add(sad.location ?? "");

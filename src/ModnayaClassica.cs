@@ -38,7 +38,7 @@ public class ModnayaClassica : MonoBehaviour
 
     List<string>[] list;
 
-    modnaya Date;
+    modnaya Data;
 
     void Awake()
     {
@@ -67,12 +67,12 @@ public class ModnayaClassica : MonoBehaviour
 
 
 
-                Date = JsonUtility.FromJson<modnaya>("{ \"infos\":" + www.downloadHandler.text + "}");
+                Data = JsonUtility.FromJson<modnaya>("{ \"infos\":" + www.downloadHandler.text + "}");
             }
         }
 
         Debug.Log("moda");
-        if (Date == null)
+        if (Data == null)
         {
             yield break;
         }
@@ -82,7 +82,7 @@ public class ModnayaClassica : MonoBehaviour
         list[0] = new List<string>();
         list[1] = new List<string>();
 
-        foreach (Info s in Date.infos)
+        foreach (Info s in Data.infos)
         {
             list[0].Add(s.title ?? "");
             list[1].Add(s.alias ?? "");
