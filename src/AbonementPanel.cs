@@ -95,17 +95,17 @@ public class AbonementPanel : MonoBehaviour
             list[1][i] = Regex.Replace(list[1][i], @"<a[^>]+>|</a>|<p>|</p>|<br>|</br>|<u>|</u>|<mark>|</mark>|<nobr>|</nobr>|<div[^>]+>|</div>|<img[^>]+>|</img>|<iframe[^>]+>|</iframe>", string.Empty).Trim();
             list[2][i] = Regex.Replace(list[2][i], "<br />", " ").Trim();
             list[2][i] = Regex.Replace(list[2][i], @"<a[^>]+>|</a>|<p>|</p>|<br>|</br>|<u>|</u>|<mark>|</mark>|<nobr>|</nobr>|<div[^>]+>|</div>|<img[^>]+>|</img>|<iframe[^>]+>|</iframe>", string.Empty).Trim();
-            string[] supremeBoss= list[0][i].Split('.');
-            if (supremeBoss.Length > 1)
+            string[] titleParts= list[0][i].Split('.');
+            if (titleParts.Length > 1)
             {
-                list[0][i] = supremeBoss[0] + "\n" + supremeBoss[1];
+                list[0][i] = titleParts[0] + "\n" + titleParts[1];
             }
-            string[] dd = list[1][i].Split('\n');
-            if(   dd[0].IndexOf("</i>") == -1)
+            string[] introLines = list[1][i].Split('\n');
+            if(   introLines[0].IndexOf("</i>") == -1)
             {
-                dd[0] = dd[0] + "</i>";
+                introLines[0] = introLines[0] + "</i>";
             }
-            list[3].Add(dd[0]);
+            list[3].Add(introLines[0]);
         }
         modelsCount = list[0].Count;
         UpdateItems();

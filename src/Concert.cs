@@ -1054,28 +1054,28 @@ public void ShowWishList()
         Debug.Log(Idss + "все что есть");
         string[] stringSeparators = new string[] { "," };
         string[] stringSeparators2 = new string[] { ":" };
-        string[] test = Idss.Split(stringSeparators, StringSplitOptions.None);
+        string[] wishIds = Idss.Split(stringSeparators, StringSplitOptions.None);
 
-        for (int j = 0; j < test.Length - 1; j++)
+        for (int j = 0; j < wishIds.Length - 1; j++)
         {
-            if (test[j].Contains(":"))
+            if (wishIds[j].Contains(":"))
             {
-                Debug.Log(test[j]);
-                List<string> l1 = new List<string>();
+                Debug.Log(wishIds[j]);
+                List<string> numberAndKey = new List<string>();
 
-                l1.AddRange(test[j].Split(stringSeparators2, StringSplitOptions.None));
-                String GenreInfo = PlayerPrefs.GetString(l1[1]);
+                numberAndKey.AddRange(wishIds[j].Split(stringSeparators2, StringSplitOptions.None));
+                String GenreInfo = PlayerPrefs.GetString(numberAndKey[1]);
                 Debug.Log(GenreInfo);
                 string[] stringSeparators1 = new string[] { "#" };
 
-                List<string> ob = new List<string>();
-                ob.AddRange(GenreInfo.Split(stringSeparators1, StringSplitOptions.None));
-                foreach (string s in ob)
+                List<string> concerts = new List<string>();
+                concerts.AddRange(GenreInfo.Split(stringSeparators1, StringSplitOptions.None));
+                foreach (string s in concerts)
                 {
                     Debug.Log(s);
                 }
 
-                ListGenre item = new ListGenre(ob, int.Parse(l1[0]));
+                ListGenre item = new ListGenre(concerts, int.Parse(numberAndKey[0]));
                 Debug.Log(item.icon);
                 var model = new ConcertClass()
                 {
@@ -1085,7 +1085,7 @@ public void ShowWishList()
                     ImageURL = "https://concerthall.example/components/com_rseventspro/assets/images/events/" + item.icon,
                     ConcerteShortDesc = item.Shortdesc,
                     ConcerteDescription = item.description,
-                    Number = int.Parse(l1[0]),
+                    Number = int.Parse(numberAndKey[0]),
                     id = int.Parse(item.id),
                     
             };
@@ -1094,7 +1094,7 @@ public void ShowWishList()
             }
             else
             {
-                int x = int.Parse(test[j]);
+                int x = int.Parse(wishIds[j]);
                 var model = new ConcertClass()
                 {
                     ConcerteName = list[2][x],
@@ -1130,28 +1130,28 @@ private void FirstLoadWishList()
     Debug.Log(Idss + "все что есть");
     string[] stringSeparators = new string[] { "," };
     string[] stringSeparators2 = new string[] { ":" };
-    string[] test = Idss.Split(stringSeparators, StringSplitOptions.None);
+    string[] wishIds = Idss.Split(stringSeparators, StringSplitOptions.None);
 
-    for (int j = 0; j < test.Length - 1; j++)
+    for (int j = 0; j < wishIds.Length - 1; j++)
     {
-        if (test[j].Contains(":"))
+        if (wishIds[j].Contains(":"))
         {
-            Debug.Log(test[j]);
-            List<string> l1 = new List<string>();
+            Debug.Log(wishIds[j]);
+            List<string> numberAndKey = new List<string>();
 
-            l1.AddRange(test[j].Split(stringSeparators2, StringSplitOptions.None));
-            String GenreInfo = PlayerPrefs.GetString(l1[1]);
+            numberAndKey.AddRange(wishIds[j].Split(stringSeparators2, StringSplitOptions.None));
+            String GenreInfo = PlayerPrefs.GetString(numberAndKey[1]);
             Debug.Log(GenreInfo);
             string[] stringSeparators1 = new string[] { "#" };
 
-            List<string> ob = new List<string>();
-            ob.AddRange(GenreInfo.Split(stringSeparators1, StringSplitOptions.None));
-            foreach (string s in ob)
+            List<string> concerts = new List<string>();
+            concerts.AddRange(GenreInfo.Split(stringSeparators1, StringSplitOptions.None));
+            foreach (string s in concerts)
             {
                 Debug.Log(s);
             }
 
-            ListGenre item = new ListGenre(ob, int.Parse(l1[0]));
+            ListGenre item = new ListGenre(concerts, int.Parse(numberAndKey[0]));
             Debug.Log(item.icon);
             var model = new ConcertClass()
             {
@@ -1161,7 +1161,7 @@ private void FirstLoadWishList()
                 ImageURL = "https://concerthall.example/components/com_rseventspro/assets/images/events/" + item.icon,
                 ConcerteShortDesc = item.Shortdesc,
                 ConcerteDescription = item.description,
-                Number = int.Parse(l1[0]),
+                Number = int.Parse(numberAndKey[0]),
                 id = int.Parse(item.id),
                 
             };
@@ -1170,7 +1170,7 @@ private void FirstLoadWishList()
         }
         else
         {
-            int x = int.Parse(test[j]);
+            int x = int.Parse(wishIds[j]);
             var model = new ConcertClass()
             {
                 ConcerteName = list[2][x],
@@ -1196,30 +1196,30 @@ private void DeleteWithList(int id)
     string[] stringSeparators = new string[] { "," };
     string[] stringSeparators2 = new string[] { ":" };
     Debug.Log(Idss + "все что есть");
-    string[] test = Idss.Split(stringSeparators, StringSplitOptions.None);
-    List<string> test1 = new List<string>();
-    test1.AddRange(test);
-    foreach (string st in test1)
+    string[] wishIds = Idss.Split(stringSeparators, StringSplitOptions.None);
+    List<string> wishIdsList = new List<string>();
+    wishIdsList.AddRange(wishIds);
+    foreach (string st in wishIdsList)
     {
         if (st.Contains(":"))
         {
             Debug.Log(st);
-            List<string> lName = new List<string>();
+            List<string> numberAndKey = new List<string>();
 
-            lName.AddRange(st.Split(stringSeparators2, StringSplitOptions.None));
+            numberAndKey.AddRange(st.Split(stringSeparators2, StringSplitOptions.None));
 
-            if (lName[0] == id.ToString())
+            if (numberAndKey[0] == id.ToString())
             {
-                test1.Remove(st);
-                String sss = null;
+                wishIdsList.Remove(st);
+                String newIds = null;
                 {
-                    for (int i = 0; i < test1.Count - 1; i++)
+                    for (int i = 0; i < wishIdsList.Count - 1; i++)
                     {
-                        sss = test1[i] + "," + sss;
+                        newIds = wishIdsList[i] + "," + newIds;
                     }
                 }
-                Debug.Log("сохранили!!!!!" + sss);
-                PlayerPrefs.SetString("IDS", sss);
+                Debug.Log("сохранили!!!!!" + newIds);
+                PlayerPrefs.SetString("IDS", newIds);
                 PlayerPrefs.Save();
                 foreach (Transform child in contentWish)
                 {
@@ -1232,16 +1232,16 @@ private void DeleteWithList(int id)
         else if (st == id.ToString())
         {
             Debug.Log(st);
-            test1.Remove(st);
-            String sss = null;
+            wishIdsList.Remove(st);
+            String newIds = null;
             {
-                for (int i = 0; i < test1.Count - 1; i++)
+                for (int i = 0; i < wishIdsList.Count - 1; i++)
                 {
-                    sss = test1[i] + "," + sss;
+                    newIds = wishIdsList[i] + "," + newIds;
                 }
             }
-            Debug.Log("сохранили!!!!!" + sss);
-            PlayerPrefs.SetString("IDS", sss);
+            Debug.Log("сохранили!!!!!" + newIds);
+            PlayerPrefs.SetString("IDS", newIds);
             PlayerPrefs.Save();
             foreach (Transform child in contentWish)
             {
@@ -1261,17 +1261,17 @@ private void AddWishList(int Number, string NameConcert, string DateConcert)
     Debug.Log(Idss + "все что есть");
     string[] stringSeparators = new string[] { "," };
     string[] stringSeparators2 = new string[] { ":" };
-    string[] test = Idss.Split(stringSeparators, StringSplitOptions.None);
-    for (int j = 0; j < test.Length - 1; j++)
+    string[] wishIds = Idss.Split(stringSeparators, StringSplitOptions.None);
+    for (int j = 0; j < wishIds.Length - 1; j++)
     {
-        if (!test[j].Contains(":"))
+        if (!wishIds[j].Contains(":"))
         {
-            Debug.Log(test[j]);
-            for (int i = 0; i < test.Length; i++)
+            Debug.Log(wishIds[j]);
+            for (int i = 0; i < wishIds.Length; i++)
             {
-                if (!test[j].Contains(":") && test[j] == Number.ToString())
+                if (!wishIds[j].Contains(":") && wishIds[j] == Number.ToString())
                 {
-                    Debug.Log("уже такой есть" + test[j]);
+                    Debug.Log("уже такой есть" + wishIds[j]);
 
                     return;
                 }

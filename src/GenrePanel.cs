@@ -194,9 +194,9 @@ public class GenrePanel : MonoBehaviour
             {
                 Debug.Log("Form upload complete!");
                 Debug.Log(www.downloadHandler.text);
-                string dds = "{ \"infos\":" + www.downloadHandler.text + "}";
-                Debug.Log(dds);
-                Data2 = JsonUtility.FromJson<DateGenre>(dds);
+                string jsonString = "{ \"infos\":" + www.downloadHandler.text + "}";
+                Debug.Log(jsonString);
+                Data2 = JsonUtility.FromJson<DateGenre>(jsonString);
                 Debug.Log(Data2.infos.Length);
 
 
@@ -226,10 +226,10 @@ public class GenrePanel : MonoBehaviour
                 }
                 string headstring = ">&nbsp;</div>";
                 string spstring = "<div class=";
-                foreach (string ill in list[4])
+                foreach (string desc in list[4])
                 {
                     List<string> store = new List<string>();
-                    foreach (System.Text.RegularExpressions.Match item in System.Text.RegularExpressions.Regex.Matches(ill, @"src=(.+?jpg)|src=(.+?jpeg)|src=(.+?png)"))
+                    foreach (System.Text.RegularExpressions.Match item in System.Text.RegularExpressions.Regex.Matches(desc, @"src=(.+?jpg)|src=(.+?jpeg)|src=(.+?png)"))
                     {
                         string d = "";
                         d = item.ToString().Remove(0, 5);
@@ -244,7 +244,7 @@ public class GenrePanel : MonoBehaviour
 
 
                     List<string> storeVideo = new List<string>();
-                    foreach (System.Text.RegularExpressions.Match item in System.Text.RegularExpressions.Regex.Matches(ill, @"src=\S+youtube\S+|src=\S+vimeo\S+|src=\S+rutube\S+"))
+                    foreach (System.Text.RegularExpressions.Match item in System.Text.RegularExpressions.Regex.Matches(desc, @"src=\S+youtube\S+|src=\S+vimeo\S+|src=\S+rutube\S+"))
                     {
                         string d2 = "";
                         d2 = item.ToString().Remove(0, 5);
@@ -258,8 +258,8 @@ public class GenrePanel : MonoBehaviour
 
 
                     string str = "";
-                    int temp = ill.IndexOf(headstring);
-                    str = ill.Remove(0, temp == -1 ? 0 : temp + headstring.Length).Trim();
+                    int temp = desc.IndexOf(headstring);
+                    str = desc.Remove(0, temp == -1 ? 0 : temp + headstring.Length).Trim();
                     int temp1 = str.IndexOf(spstring);
                     if (temp1 != -1)
                     {

@@ -173,13 +173,13 @@ public class KidPanel : MonoBehaviour
         }
         try
         {
-            foreach (var sad in Data.infos)
+            foreach (var info in Data.infos)
             {
-                Searchlist[0].Add(sad.introtext ?? "");
+                Searchlist[0].Add(info.introtext ?? "");
             }
-            HtmlDocument q = new HtmlDocument();
-            q.LoadHtml(Searchlist[0][0]);
-            foreach (var item in q.DocumentNode.SelectNodes("//a"))
+            HtmlDocument doc = new HtmlDocument();
+            doc.LoadHtml(Searchlist[0][0]);
+            foreach (var item in doc.DocumentNode.SelectNodes("//a"))
             {
 
                 var mas = item.Attributes["href"].Value.Split('/');
@@ -221,15 +221,15 @@ public class KidPanel : MonoBehaviour
         string LoadedKids = "";
         try
         {
-            foreach (var sad in Data.infos)
+            foreach (var info in Data.infos)
             {
-                list[0].Add(sad.icon ?? "");
-                list[1].Add(sad.location ?? "");
-                list[2].Add(sad.name ?? "");
-                list[3].Add(sad.start1 ?? "");
-                list[4].Add(sad.description ?? "");
-                list[5].Add(sad.id ?? "");
-                LoadedKids += sad.icon + "@" + sad.location + "@" + sad.name + "@" + sad.start1 + "@" + sad.description + "@" + sad.id + "@#";
+                list[0].Add(info.icon ?? "");
+                list[1].Add(info.location ?? "");
+                list[2].Add(info.name ?? "");
+                list[3].Add(info.start1 ?? "");
+                list[4].Add(info.description ?? "");
+                list[5].Add(info.id ?? "");
+                LoadedKids += info.icon + "@" + info.location + "@" + info.name + "@" + info.start1 + "@" + info.description + "@" + info.id + "@#";
             }
             PlayerPrefs.SetString(KidsKey, LoadedKids);
             for (int i = 0; i<list[3].Count; i++)
@@ -253,33 +253,33 @@ public class KidPanel : MonoBehaviour
             //отпарсил с помощью RegEx 1) фотографии из концерта
             foreach (string desc in list[4])
             {
-                List<string> T1 = new List<string>();
+                List<string> ListPhoto = new List<string>();
 
                 foreach (var item in Regex.Matches(desc, "src=(.+?jpg)|src=(.+?jpeg)|src=(.+?png)"))
                 {
-                    string t2 = "";
-                    t2 = item.ToString().Remove(0, 5);
-                    if (t2.IndexOf("/") == 0)
+                    string s = "";
+                    s = item.ToString().Remove(0, 5);
+                    if (s.IndexOf("/") == 0)
                     {
-                        t2 = t2.Remove(0, 1);
+                        s = s.Remove(0, 1);
                     }
-                    T1.Add(t2);
+                    ListPhoto.Add(s);
 
                 }
-                ListListPhoto.Add(T1);
+                ListListPhoto.Add(ListPhoto);
 
                 //отпарсил с помощью RegEx 2) видосики из концерта
 
-                List<string> T2 = new List<string>();
+                List<string> ListVideo = new List<string>();
                 foreach (var item in Regex.Matches(desc, "src=\\S+youtube\\S+|src=\\S+vimeo\\S+|src=\\S+rutube\\S+"))
                 {
-                    string t2 = "";
-                    t2 = item.ToString().Remove(0, 5);
-                    t2 = t2.Remove(t2.Length - 1, 1);
-                    T2.Add(t2);
+                    string s = "";
+                    s = item.ToString().Remove(0, 5);
+                    s = s.Remove(s.Length - 1, 1);
+                    ListVideo.Add(s);
 
                 }
-                ListListVideo.Add(T2);
+                ListListVideo.Add(ListVideo);
 
 
                 //Парсинг описания
@@ -301,7 +301,7 @@ public class KidPanel : MonoBehaviour
             }
 
             //Парсинг описания
-            string EC = "&nbsp;";
+            string nbsp = "&nbsp;";
             for (int i = 0; i < list[4].Count; i++)
             {
                 list[4][i] = Regex.Replace(list[4][i], @"<br />", " ").Trim();
@@ -310,11 +310,11 @@ public class KidPanel : MonoBehaviour
                 list[4][i] = Regex.Replace(list[4][i], @"\[\w+\sid\=\d+\]", string.Empty);
 
 
-                while ((list[4][i].IndexOf(EC) != -1))
+                while ((list[4][i].IndexOf(nbsp) != -1))
                 {
 
-                    int num = list[4][i].IndexOf(EC);
-                    list[4][i] = list[4][i].Remove(num, EC.Length);
+                    int num = list[4][i].IndexOf(nbsp);
+                    list[4][i] = list[4][i].Remove(num, nbsp.Length);
 
                 }
 
@@ -407,11 +407,11 @@ public class KidPanel : MonoBehaviour
             image.texture = DownloadHandlerTexture.GetContent(request);
             image.SetNativeSize();
 
-            float w = image.rectTransform.rect.width;
-            float h = image.rectTransform.rect.height / w;
+            float width = image.rectTransform.rect.width;
+            float ratio = image.rectTransform.rect.height / width;
             
 
-            image.rectTransform.GetComponent<LayoutElement>().preferredHeight = MainWidth * h;
+            image.rectTransform.GetComponent<LayoutElement>().preferredHeight = MainWidth * ratio;
         }
         request.Dispose();
     }
