@@ -158,7 +158,7 @@ namespace UnityEngine
     }
 
     // Fetches an address (WEB_SERVER applies) or reads a local file, in the background.
-    public class WWW : IDisposable
+    public class WWW
     {
         readonly Task<Networking.Response> task;
         public string url { get; }
@@ -166,9 +166,7 @@ namespace UnityEngine
         public string error => task.Result.error;
         public byte[] bytes => task.Result.data;
         public Texture2D texture => Texture2D.Load(bytes);
-        public void Dispose()
-        {
-        }
+        public void Dispose() { }
 
         public WWW(string url)
         {
